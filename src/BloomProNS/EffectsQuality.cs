@@ -1,0 +1,9 @@
+namespace BloomProNS
+{
+	public enum EffectsQuality
+	{
+		Low,
+		Medium,
+		High
+	}
+}
