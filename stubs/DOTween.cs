@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-	public enum Ease { Linear, InOutQuad }
+	public enum Ease { Linear }
 
 	public enum RotateMode { Fast, LocalAxisAdd }
 

@@ -76,7 +76,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -151,7 +150,7 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 one => new Vector3 (1, 1, 1);
-		public float this [int i] => i == 0 ? x : i == 1 ? y : z;
+		internal float this [int i] => i == 0 ? x : i == 1 ? y : z;
 		public float magnitude => MathF.Sqrt (x * x + y * y + z * z);
 		public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
@@ -371,7 +370,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime;
+		public static float time;
 	}
 
 	public class WaitForEndOfFrame
@@ -423,7 +422,6 @@ namespace UnityEngine
 
 		public static void Frame (float dt = 1 / 60f)
 		{
-			Time.deltaTime = dt;
 			Time.time += dt;
 			while (fresh.Count > 0) {
 				MonoBehaviour[] woken = fresh.ToArray ();
@@ -435,8 +433,7 @@ namespace UnityEngine
 			}
 			MonoBehaviour[] live = scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToArray ();
 			foreach (MonoBehaviour m in live)
-				if (m.enabled)
-					Send (m, "Update");
+				Send (m, "Update");
 			Camera cam = GameObject.FindGameObjectWithTag ("MainCamera")?.GetComponent<Camera> ();
 			if (Input.mouseDown && cam && Physics.Raycast (cam.ScreenPointToRay (Input.mousePosition), out RaycastHit hit, float.MaxValue, ~0))
 				foreach (MonoBehaviour m in hit.transform.gameObject.components.OfType<MonoBehaviour> ().ToArray ())

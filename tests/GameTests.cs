@@ -103,6 +103,12 @@ public class GameTests
 		Assert.True (Lit ("P") && Lit ("S"));
 		Assert.Equal (new[] { "expand multi" }, MasterAudio.played);
 		Assert.False (Blocked);
+		// A half turn leaves P's line where it was: its edge connectors were let go and connect again.
+		Host.Run ("drag Lever 180");
+		Assert.False (Lit ("P"));
+		MasterAudio.played.Clear ();
+		Host.Settle ();
+		Assert.Equal (new[] { "expand" }, MasterAudio.played);
 	}
 
 	[Fact]
