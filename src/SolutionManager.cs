@@ -62,7 +62,7 @@ public class SolutionManager : MonoBehaviour {
 				{
 					foreach (ConnectorsManager other in cms)
 					{
-						if (!seen.Contains (other) && System.Array.Exists (other.connectors, c => ConnectorsManager.SamePlace (c, connector)))
+						if (!seen.Contains (other) && Touches (other, connector))
 						{
 							seen.Add (other);
 							group.Add (other);
@@ -81,14 +81,12 @@ public class SolutionManager : MonoBehaviour {
 
 	bool Partner(ConnectorsManager owner, Transform connector)
 	{
-		foreach (ConnectorsManager cm in cms)
-		{
-			if (cm != owner && System.Array.Exists (cm.connectors, c => ConnectorsManager.SamePlace (c, connector)))
-			{
-				return true;
-			}
-		}
-		return false;
+		return System.Array.Exists (cms, cm => cm != owner && Touches (cm, connector));
+	}
+
+	static bool Touches(ConnectorsManager cm, Transform connector)
+	{
+		return System.Array.Exists (cm.connectors, c => ConnectorsManager.SamePlace (c, connector));
 	}
 
 	public bool IsWin()
