@@ -26,7 +26,7 @@ public class ConnectorsManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Two points closer than this stand at the same place.
+	/// Two points less than one unit apart stand at the same place.
 	/// </summary>
 	public static bool SamePlace(Transform a, Transform b)
 	{
