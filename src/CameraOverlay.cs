@@ -13,14 +13,14 @@ public class CameraOverlay : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {	
-        // This includes this object's own transform, which is skipped. It also includes nested
-        // descendants, not only direct children.
+        // This includes this object's own transform and nested descendants; only direct children
+        // are kept, since a nested one's scale would compound with its parent's.
         Transform[] trans = gameObject.GetComponentsInChildren<Transform>();
         if (trans.Length > 0)
         {
             foreach (var t in trans)
             {
-                if (t != transform)
+                if (t.parent == transform)
                 {
                     if (null == quads)
                     {
@@ -64,12 +64,13 @@ public class CameraOverlay : MonoBehaviour
                 {
                     float distance = Vector3.Distance(q.position, GetComponent<Camera>().transform.position);
                     q.LookAt(GetComponent<Camera>().transform);
-                        // A quad nearer than the near clip plane would not be drawn. It is moved
-                        // by 1.1 × nearClipPlane and the distance is measured again.
+                        // A quad nearer than the near clip plane would not be drawn. LookAt turns its
+                        // forward to the camera, so it is moved back, in world space, by
+                        // 1.1 × nearClipPlane and the distance is measured again.
                         if (distance < GetComponent<Camera>().nearClipPlane)
                     {
-                        Vector3 movement = 1.1f * GetComponent<Camera>().nearClipPlane * q.forward;
-                        q.Translate(movement);
+                        Vector3 movement = -1.1f * GetComponent<Camera>().nearClipPlane * q.forward;
+                        q.Translate(movement, Space.World);
                         distance = Vector3.Distance(q.position, GetComponent<Camera>().transform.position);
                     }
 

@@ -140,7 +140,7 @@ namespace UnityEngine
 			rotation = Quaternion.Euler (-MathF.Asin (d.y / d.magnitude) * Mathf.Rad2Deg, MathF.Atan2 (d.x, d.z) * Mathf.Rad2Deg, 0);
 		}
 
-		public void Translate (Vector3 translation) => position = position + rotation * translation;
+		public void Translate (Vector3 translation, Space relativeTo) => position = position + translation;
 
 		internal IEnumerable<Transform> Walk () => children.ToArray ().SelectMany (c => c.Walk ()).Prepend (this);
 	}
@@ -201,6 +201,7 @@ namespace UnityEngine
 		public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
 		public static float Tan (float f) => MathF.Tan (f);
 		public static float Round (float f) => MathF.Round (f);
+		public static int Max (int a, int b) => Math.Max (a, b);
 
 		public static float DeltaAngle (float from, float to)
 		{
@@ -311,6 +312,8 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { None, Escape }
+
+	public enum Space { World }
 
 	public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, OSXPlayer }
 

@@ -186,6 +186,11 @@ public class GameTests
 		camera.fieldOfView = 60;
 		Engine.Frame ();
 		Assert.Equal (11.55f, quad.localScale.y, 2);
+		// A quad nearer than the near clip plane is pushed away from the camera along its line of sight.
+		camera.nearClipPlane = 10;
+		quad.localPosition = new Vector3 (5, 0, 5);
+		Engine.Frame ();
+		Assert.Equal ((12.78f, 0f, 12.78f), (MathF.Round (quad.localPosition.x, 2), quad.localPosition.y, MathF.Round (quad.localPosition.z, 2)));
 	}
 
 	class Probe : BloomProNS.Singleton<Probe>
