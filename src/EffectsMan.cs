@@ -126,6 +126,7 @@ public class EffectsMan : MonoBehaviour
 	public void SetBloom(float bloomValue)
 	{
 		mb.threshold = bloomValue;
+		bloom = bloomValue;
 	}
 
 	public float GetCurrentZoom()

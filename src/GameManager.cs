@@ -526,9 +526,9 @@ public class GameManager : MonoBehaviour {
 		Renderer shadow = shadows;
 		shadow.sharedMaterial.shader = Shader.Find("Kirnu/Marvelous/OneColor");
 		Color32 back = cam.backgroundColor;
-		// Byte casts wrap below zero: a background red of 20 minus 30 gives 246, not 0.
-		shadow.sharedMaterial.color = new Color32((byte)(back.r - 30), (byte)(back.g - 45),(byte) (back.b - 14),255);
-		vinieta.color = new Color32((byte)(back.r - 32), (byte)(back.g - 96),(byte) (back.b - 52),255);
+		// Each channel stops at 0: a background red of 20 minus 30 gives 0, not a wrapped 246.
+		shadow.sharedMaterial.color = new Color32((byte)Mathf.Max(0, back.r - 30), (byte)Mathf.Max(0, back.g - 45),(byte) Mathf.Max(0, back.b - 14),255);
+		vinieta.color = new Color32((byte)Mathf.Max(0, back.r - 32), (byte)Mathf.Max(0, back.g - 96),(byte) Mathf.Max(0, back.b - 52),255);
 	}
 
 	private void FirstCheckForPlaneRotate(GameObject t)
