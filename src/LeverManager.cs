@@ -10,7 +10,7 @@ public class LeverManager : MonoBehaviour {
 	private Transform tilesToRotate;
 	private tk2dSprite inside;
 	private bool copyRotation = false;
-	private Vector3 startingRilesToRotateAngle;
+	private Vector3 startingTilesToRotateAngle;
 	private Vector3 startingAngle;
 	private float time;
 
@@ -25,7 +25,7 @@ public class LeverManager : MonoBehaviour {
 		if(copyRotation)
 		{
 			transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, 
-			                                         (tilesToRotate.localEulerAngles.y - startingRilesToRotateAngle.y),
+			                                         (tilesToRotate.localEulerAngles.y - startingTilesToRotateAngle.y),
 			                                                                      transform.localEulerAngles.z);
 		}
 	}
@@ -34,7 +34,7 @@ public class LeverManager : MonoBehaviour {
 	{
 		// The base angle is also re-read when copying is turned off; it only matters when
 		// copyRotation is true.
-		startingRilesToRotateAngle = tilesToRotate.localEulerAngles;
+		startingTilesToRotateAngle = tilesToRotate.localEulerAngles;
 		copyRotation = cr;
 	}
 
