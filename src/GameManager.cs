@@ -523,11 +523,10 @@ public class GameManager : MonoBehaviour {
 
 	public void UpdateShadows()
 	{
-		Renderer shadow = shadows;
-		shadow.sharedMaterial.shader = Shader.Find("Kirnu/Marvelous/OneColor");
+		shadows.sharedMaterial.shader = Shader.Find("Kirnu/Marvelous/OneColor");
 		Color32 back = cam.backgroundColor;
 		// Each channel stops at 0: a background red of 20 minus 30 gives 0, not a wrapped 246.
-		shadow.sharedMaterial.color = new Color32((byte)Mathf.Max(0, back.r - 30), (byte)Mathf.Max(0, back.g - 45),(byte) Mathf.Max(0, back.b - 14),255);
+		shadows.sharedMaterial.color = new Color32((byte)Mathf.Max(0, back.r - 30), (byte)Mathf.Max(0, back.g - 45),(byte) Mathf.Max(0, back.b - 14),255);
 		vinieta.color = new Color32((byte)Mathf.Max(0, back.r - 32), (byte)Mathf.Max(0, back.g - 96),(byte) Mathf.Max(0, back.b - 52),255);
 	}
 
